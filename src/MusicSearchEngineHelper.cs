@@ -25,7 +25,7 @@ namespace GoogleMusicianInterface
 
         public static IMusicSearchEngine[] GetSearchEngines(string engineFolderPath)
         {
-            List<IMusicSearchEngine> se = new List<IMusicSearchEngine>();
+            List<IMusicSearchEngine> engines = new List<IMusicSearchEngine>();
             DirectoryInfo di = new DirectoryInfo(engineFolderPath);
             // A missing folder yields an empty array rather than an exception.
             if (!di.Exists) return new IMusicSearchEngine[] { };
@@ -38,10 +38,10 @@ namespace GoogleMusicianInterface
                     // Each engine loads its settings before it is returned; the bool result is
                     // ignored, so an engine is kept even if that fails.
                     mse.LoadSetting();
-                    se.Add(mse);
+                    engines.Add(mse);
                 }
             }
-            return se.ToArray();
+            return engines.ToArray();
         }
 
         private static IMusicSearchEngine LoadSearchEngine(string filename)
@@ -55,11 +55,9 @@ namespace GoogleMusicianInterface
                 // including no match (mseType stays null), a type without a public parameterless
                 // constructor, or a DLL that is not a .NET assembly, ends in the catch and returns
                 // null.
-                byte[] sre = File.ReadAllBytes(filename);
-                Assembly SearchEnginesAssembly = Assembly.Load(sre);
-                sre = null;
+                Assembly engineAssembly = Assembly.Load(File.ReadAllBytes(filename));
                 Type mseType = null;
-                Type[] types = SearchEnginesAssembly.GetTypes();
+                Type[] types = engineAssembly.GetTypes();
                 foreach (Type type in types)
                 {
                     Type[] interfaces = type.GetInterfaces();
@@ -82,9 +80,7 @@ namespace GoogleMusicianInterface
                     }
                 }
 
-                object mseObject = Activator.CreateInstance(mseType);
-                IMusicSearchEngine mse = (IMusicSearchEngine)mseObject;
-                return mse;
+                return (IMusicSearchEngine)Activator.CreateInstance(mseType);
             }
             catch
             {
