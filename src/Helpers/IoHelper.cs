@@ -10,15 +10,11 @@ namespace GoogleMusicianInterface.Helpers
     {
         public static bool CreateMultiFolder(string folderName)
         {
-            try
-            {
-                if (Directory.Exists(folderName)) return true;
-                string parentFolder = Path.GetDirectoryName(folderName);
-                if (!(Directory.Exists(parentFolder) || CreateMultiFolder(parentFolder))) return false;
-                Directory.CreateDirectory(folderName);
-                return true;
-            }
-            catch { throw; }
+            if (Directory.Exists(folderName)) return true;
+            string parentFolder = Path.GetDirectoryName(folderName);
+            if (!(Directory.Exists(parentFolder) || CreateMultiFolder(parentFolder))) return false;
+            Directory.CreateDirectory(folderName);
+            return true;
         }
 
 
